@@ -105,8 +105,8 @@ public class ControlCam: MonoBehaviour {
 						for (int i = 0; i < enemy.Length; i++) {
 
 							enemy [i].transform.position = enemyPos [i];
-							enemy [i].GetComponent<botcontroller> ().replay ();
-							enemy [i].GetComponent<botcontroller> ().botspeed = gameMode; 
+							enemy [i].GetComponent<Enemy> ().replay ();
+							enemy [i].GetComponent<Enemy> ().botspeed = gameMode; 
 							enemy [i].SetActive (false);
 							botspawn [i].SetActive (true);
 						}

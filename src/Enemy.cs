@@ -5,6 +5,7 @@ public class Enemy : MonoBehaviour {
     public ControlCam controlCam;//обращение к к-ву камеры в активном состоянии
     public AudioClip scream;
     public float speedMove;
+    public float botspeed;
     private CharacterController controller;
     private string name;
     private float distanceP;
@@ -16,6 +17,11 @@ public class Enemy : MonoBehaviour {
 		move = true;
         controller = GetComponent<CharacterController>();
 	
+	}
+
+	// Between nights: back to the state that Start gives.
+	public void replay () {
+		Start ();
 	}
 	
 	// Update is called once per frame
