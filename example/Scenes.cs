@@ -38,8 +38,9 @@ public static class Scenes
     }
 
     /// <summary>
-    /// The office is at the origin inside the "gameover" box; cameras 1 to 5 stand in the rooms
-    /// "room1" to "room5" (5 is the door), 0 is the office and 6 the main view.
+    /// The office is at the origin inside the "gameover" box, and "room5", watched by the door view,
+    /// lies around it. Cameras 1 to 4 stand in rooms "room1" to "room4", 0 is the office camera
+    /// and 6 the main view. Only the door's light is on.
     /// </summary>
     static void Game()
     {
@@ -55,8 +56,8 @@ public static class Scenes
         control.gameObject.AddComponent<AudioSource>();
         control.cam_switch = new AudioClip { name = "cam_switch" };
         control.deltaEnergy = 0.002f;
-        Vector3[] at = { new Vector3(0, 0, 0), new Vector3(600, 0, 0), new Vector3(-600, 0, 0), new Vector3(600, 0, 600),
-            new Vector3(-600, 0, 600), new Vector3(0, 0, 12), new Vector3(0, 0, -1) };
+        Vector3[] at = { new Vector3(0, 0, 0), new Vector3(100, 0, 0), new Vector3(-100, 0, 0), new Vector3(100, 0, 100),
+            new Vector3(-100, 0, 100), new Vector3(0, 0, 5), new Vector3(0, 0, -1) };
         control.cam = new GameObject[7];
         control.spot = new GameObject[7];
         for (int i = 0; i < 7; i++)
@@ -64,12 +65,12 @@ public static class Scenes
             control.cam[i] = Make("Camera", null, i == 5, at[i]);
             control.cam[i].AddComponent<Camera>();
             control.cam[i].AddComponent<Collider>().isTrigger = true;
-            control.spot[i] = Make("Spot" + i, null, true, at[i]);
+            control.spot[i] = Make("Spot" + i, null, i == 5, at[i]);
             control.spot[i].AddComponent<Light>();
             if (i >= 1 && i <= 5)
-                Box("room" + i, at[i], 6);
+                Box("room" + i, at[i], 30);
         }
-        Box("room", new Vector3(0, 0, -20), 6);
+        Box("room", new Vector3(0, 0, -60), 10);
         Box("gameover", at[0], 8);
         control.energy = new GameObject("Energy").AddComponent<Image>();
         control.nextBtn = new GameObject("Next");
@@ -81,7 +82,7 @@ public static class Scenes
         control.doorL = new GameObject("DoorLeft");
         control.doorLeft = control.doorL.AddComponent<Animation>();
 
-        Vector3[] spawn = { new Vector3(602, 0, 2), new Vector3(-602, 0, 2) };
+        Vector3[] spawn = { new Vector3(102, 0, 2), new Vector3(-102, 0, 2) };
         control.enemy = new GameObject[2];
         control.botspawn = new GameObject[2];
         control.enemyPos = new Vector3[2];

@@ -139,6 +139,10 @@ public class ControlCam: MonoBehaviour {
 		timer = 0;
 		Time.timeScale = 1f;
 		nextBtn.SetActive (false);
+		for (int i = 0; i < enemy.Length; i++) {//боты возвращаются
+			enemy [i].SetActive (true);
+			botspawn [i].SetActive (false);
+		}
 		for (int i = 0; i < cam.Length; i++) {
 			if (i == cam.Length - 2) {
 				cam [i].SetActive (true);
