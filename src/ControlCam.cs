@@ -131,7 +131,8 @@ public class ControlCam: MonoBehaviour {
 		}
 
 	/// <summary>
-	/// Each call advances one night, refills energy and returns to the door camera.
+	/// Each call advances one night, brings the enemies back, refills energy and returns to the door
+	/// camera.
 	/// </summary>
 	public void StartGame(){//начало новая игра
 
