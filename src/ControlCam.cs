@@ -57,6 +57,7 @@ public class ControlCam: MonoBehaviour {
 		if (Time.timeScale > 0) {
 			if (energy.fillAmount <= 0) {//энергия кончилась
 				Time.timeScale = 0;
+				Lose.SetActive (true);//the night is lost without power
 				cam [cam.Length - 1].SetActive (true);//resetting to main cam
 				for (int i = 0; i < cam.Length; i++) {
 					if (i == cam.Length - 1) {

@@ -167,6 +167,7 @@ public class GameTests
         Run(1);
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(new[] { 6 }, ActiveCams());
+        Assert.True(control.Lose.activeSelf);
     }
 
     [Fact]
