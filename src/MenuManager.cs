@@ -11,7 +11,7 @@ public class MenuManager : MonoBehaviour
     public GameObject[] lvlButton;
     public GameObject textLoading;
 
-    public MenuManager.PlayerData playerInfo;
+    public PlayerData playerInfo;
 
 
     /// <summary>
