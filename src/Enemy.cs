@@ -7,7 +7,7 @@ public class Enemy : MonoBehaviour {
     public float speedMove;
     public float botspeed;
     private CharacterController controller;
-    private string name;
+    private string hitName;
     private float distanceP;
     private bool move;
 	private bool gOver;
@@ -27,17 +27,17 @@ public class Enemy : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (controlCam.gameMode != 10) {
-			name = "Camera";//задание переменной имени каждого кадра для перезаписи
+			hitName = "Camera";//задание переменной имени каждого кадра для перезаписи
 			RaycastHit[] hits;//отслеживание стен и камер для функционирования
 			Vector3 direction = controlCam.cam [controlCam.activCam].transform.position - transform.position;
 			float distance = direction.magnitude;
 			hits = Physics.RaycastAll (transform.position, direction, distance);
 			for (int i = 0; i < hits.Length; i++) {
 				if (hits [i].collider.name != "Camera") {
-					name = hits [i].collider.name;
+					hitName = hits [i].collider.name;
 				}
 			}
-             if(name != "Camera" && move)
+             if(hitName != "Camera" && move)
             {
                 controller.Move(transform.forward * controlCam.gameMode * speedMove * Time.deltaTime);//задание вектора скорости с учетом режима
                 GetComponent<AudioSource>().volume = 1f;
@@ -93,8 +93,8 @@ public class Enemy : MonoBehaviour {
 			if (other.name == "Camera" && !GetComponent<AudioSource>().isPlaying) {
 				GetComponent<AudioSource> ().Play ();
 			}
-			// name still holds the result of the last Update raycast.
-			if (other.name == "room" && name != "Camera") {//в комнатах смена вектора
+			// hitName still holds the result of the last Update raycast.
+			if (other.name == "room" && hitName != "Camera") {//в комнатах смена вектора
 			    transform.eulerAngles = new Vector3 (transform.eulerAngles.x, Random.Range (0f, 360f), transform.eulerAngles.z);
 			}
 		}
